@@ -12,6 +12,10 @@ namespace NetworkBuilder
         public static string VertebratesDataSet = "../../data/interactions.txt";
         public static string OrdersFamilies = "../../data/OrdersFamilies.txt";
         /// <summary>
+        /// NCBI taxonomy id of Homo sapiens, the host whose pathogens the others are compared with.
+        /// </summary>
+        public static long HumanTaxID = 9606;
+        /// <summary>
         /// Column order matches Edge.Write: the larger-id node comes first, and the weight is the
         /// number of shared pathogens.
         /// </summary>

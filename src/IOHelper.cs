@@ -17,10 +17,10 @@ namespace NetworkBuilder
         {
             if (pathogenType == "")
                 pathogenType = "all";
-            string typeFolder = string.Format("{0}\\{1}", Globals.OutputFolder, pathogenType);
+            string typeFolder = string.Format("{0}/{1}", Globals.OutputFolder, pathogenType);
             if (Directory.Exists(typeFolder) == false)
                 Directory.CreateDirectory(typeFolder);
-            string subTypeFolder = string.Format("{0}\\{1}", typeFolder, pathogenSubType);
+            string subTypeFolder = string.Format("{0}/{1}", typeFolder, pathogenSubType);
             if (Directory.Exists(subTypeFolder) == false)
                 Directory.CreateDirectory(subTypeFolder);
 
@@ -36,13 +36,13 @@ namespace NetworkBuilder
             string mainFolder = "../../output/permutations/networks";
             if (pathogenType == "")
                 pathogenType = "all";
-            string typeFolder = string.Format("{0}\\{1}", mainFolder, pathogenType);
+            string typeFolder = string.Format("{0}/{1}", mainFolder, pathogenType);
             if (Directory.Exists(typeFolder) == false)
                 Directory.CreateDirectory(typeFolder);
-            string subTypeFolder = string.Format("{0}\\{1}", typeFolder, pathogenSubType);
+            string subTypeFolder = string.Format("{0}/{1}", typeFolder, pathogenSubType);
             if (Directory.Exists(subTypeFolder) == false)
                 Directory.CreateDirectory(subTypeFolder);
-            subTypeFolder = string.Format("{0}\\{1}", subTypeFolder, sample);
+            subTypeFolder = string.Format("{0}/{1}", subTypeFolder, sample);
             if (Directory.Exists(subTypeFolder) == false)
                 Directory.CreateDirectory(subTypeFolder);
             return subTypeFolder;
@@ -56,7 +56,7 @@ namespace NetworkBuilder
             string mainFolder = "../../output/permutations/basics";
             if (pathogenSubType == "")
                 pathogenSubType = "all";
-            string subTypeFolder = string.Format("{0}\\{1}", mainFolder, pathogenSubType);
+            string subTypeFolder = string.Format("{0}/{1}", mainFolder, pathogenSubType);
             if (Directory.Exists(subTypeFolder) == false)
                 Directory.CreateDirectory(subTypeFolder);
             return subTypeFolder;

@@ -58,6 +58,16 @@ namespace NetworkBuilder
             {
                 n.WriteFullNode(tw);
             }
+            tw.Close();
+
+            Console.WriteLine("outputting edges");
+            TextWriter twEdges = new StreamWriter(edgesFileName, false);
+            twEdges.WriteLine(Globals.EdgesHeader);
+            foreach (Edge e in edges)
+            {
+                e.Write(twEdges, nodes);
+            }
+            twEdges.Close();
         }
 
         /// <summary>
