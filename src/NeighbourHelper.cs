@@ -51,6 +51,7 @@ namespace NetworkBuilder
             Console.WriteLine("generating graph");
             stopWatch = Stopwatch.StartNew();
             Graph g = new Graph(nodes, edges);
+            ts = stopWatch.Elapsed.ToString();
             Console.WriteLine(ts);
 
 
@@ -171,7 +172,7 @@ namespace NetworkBuilder
             string nbFileName = string.Format("../../output/neighbours/{0}_{1}_nb.csv", P, PT);
             if (File.Exists(nbFileName))
             {
-                TextWriter tw = new StreamWriter(outputFileName, false);
+                using TextWriter tw = new StreamWriter(outputFileName, false);
                 tw.WriteLine(string.Format("{0},{1},{2},{3},{4}", "node", "pv", "pp", "vpv", "vpp"));
                 tw.Flush();
                 string[] lines = File.ReadAllLines(nbFileName);

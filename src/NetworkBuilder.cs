@@ -33,6 +33,7 @@ namespace NetworkBuilder
             // The graph must be built before the node loop, because Centrality and
             // PrepareSharedPathogens read it.
             Graph g = new Graph(nodes, edges);
+            ts = stopWatch.Elapsed.ToString();
             Console.WriteLine(ts);
 
             Console.WriteLine("calculating diversity &centralities");

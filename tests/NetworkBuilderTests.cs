@@ -68,6 +68,7 @@ namespace NetworkBuilder.Tests
             Row(nodes[2], "B,12,2,ob,2,2", 0, 0, 0, -1 / Math.Sqrt(3));
             Row(nodes[3], "C,13,3,,1,1", 0, 0, 2, -1.0 / 3);
             Row(nodes[4], "E,14,4,,1,1", 0, 0, 1, -1.0 / 3);
+            File.Open(Path.Combine(root, "output/main networks/viruses/RNA/nodes.csv"), FileMode.Open, FileAccess.ReadWrite, FileShare.None).Dispose();
             Assert.Equal(new[] { Globals.EdgesHeader, "B,A,12,11,1", "E,A,14,11,1", "C,B,13,12,1", "E,B,14,12,1" },
                 File.ReadAllLines(Path.Combine(root, "output/main networks/viruses/RNA/edges.csv")));
         }
