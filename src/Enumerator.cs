@@ -15,7 +15,6 @@ namespace NetworkBuilder
         /// </summary>
         public static void Shuffle(Random random, long[][] array)
         {
-            int N = array.GetLength(0);
             for (int i = array.Length - 1; i > 0; i--)
             {
                 int rnd = random.Next(i + 1);
