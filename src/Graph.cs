@@ -58,10 +58,7 @@ namespace NetworkBuilder
         /// </summary>
         public IList<long> SharedNeighbours(long i, long j)
         {
-            IEnumerable<long> SharedNeighbours = Neighbours[i].Intersect(Neighbours[j]).ToList();
-            if (SharedNeighbours != null)
-                return SharedNeighbours.ToList();
-            return new List<long>();
+            return Neighbours[i].Intersect(Neighbours[j]).ToList();
         }
 
     }
