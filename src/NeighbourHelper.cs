@@ -33,8 +33,6 @@ namespace NetworkBuilder
         /// </summary>
         public static void Neighbours(string P, string PT)
         {
-            IList<long> PathogensFilter = PathogensExtractor.ExtractSubType(P, PT);
-
             Console.WriteLine("generating nodes - first run");
             Stopwatch stopWatch = Stopwatch.StartNew();
             IList<Node> nodes = NetworkBuilder.GenerateNodes(P, PT);
@@ -63,7 +61,7 @@ namespace NetworkBuilder
             foreach (long k in g.Neighbours.Keys)
             {
                 string nb = to_string(g.Neighbours[k]);
-                twNB.WriteLine(string.Format("{0},{1}",k.ToString(), nb));
+                twNB.WriteLine(string.Format("{0},{1}",k, nb));
                 twNB.Flush();
             }
             twNB.Close();
